@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace MsmsImportExport
+{
+    interface IExportStreamCreator
+    {
+        Stream CreateExportStream(string fileName);
+    }
+}

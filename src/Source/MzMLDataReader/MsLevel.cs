@@ -1,0 +1,7 @@
+namespace MzMLDataReader {
+  public enum MsLevel {
+    Invalid,
+    Ms,
+    Msms
+  }
+}
