@@ -73,7 +73,7 @@ namespace MzMLDataReader {
 
     private IEnumerable<IScanData> ReadScans() {
       if (scanReader != null) {
-        while (scanReader.ReadToFollowing("spectrum")) {
+        while (scanReader.IsStartElement("spectrum") || scanReader.ReadToFollowing("spectrum")) {
           var scan = ReadScan((XElement)XNode.ReadFrom(scanReader));
           if (scan != null) {
             yield return scan;
