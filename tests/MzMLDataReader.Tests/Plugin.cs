@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
 using System.IO;
 using System.Linq;
 using MzMLDataReader;
@@ -11,13 +12,17 @@ namespace MzMLDataReader.Tests
     internal static class Plugin
     {
         public const string LcmsReader = "77AB15F9-BB85-4953-A5AF-98DB713C84A4";
+        public const string Api = "9D683869-7905-49CF-AEA7-8D7E8D6FB78B";
 
         private static readonly CompositionContainer container =
-            new CompositionContainer(new AssemblyCatalog(typeof(MzMlReader).Assembly));
+            new CompositionContainer(new AssemblyCatalog(typeof(MzMlReader).Assembly), true);
 
         public static object Export(string contract, string methodIdentifier) =>
             container.GetExports<object, IDictionary<string, object>>("Nonlinear.Rothbury.Lcms." + contract)
                 .Single(e => (string)e.Metadata["MethodIdentifier"] == methodIdentifier).Value;
+
+        public static T Method<T>(string contract) where T : Delegate =>
+            (T)((ExportedDelegate)Export(contract, Api)).CreateDelegate(typeof(T));
     }
 
     /// <summary>Writes small mzML files into a temporary folder of their own.</summary>
@@ -53,10 +58,19 @@ namespace MzMLDataReader.Tests
         public static string Arrays(double[] masses, double[] intensities, string precision = Float32) =>
             Array("MS:1000514", masses, precision) + Array("MS:1000515", intensities, precision);
 
-        public static string Array(string kind, double[] values, string precision)
+        public static string Array(string kind, double[] values, string precision, bool zlib = false)
         {
             var bytes = values.SelectMany(v => precision == Float64 ? BitConverter.GetBytes(v) : BitConverter.GetBytes((float)v)).ToArray();
-            return $@"<binaryDataArray><cvParam accession=""{precision}""/><cvParam accession=""{kind}""/>"
+            if (zlib)
+            {
+                var compressed = new MemoryStream();
+                using (var deflater = new ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream(compressed))
+                {
+                    deflater.Write(bytes, 0, bytes.Length);
+                }
+                bytes = compressed.ToArray();
+            }
+            return $@"<binaryDataArray><cvParam accession=""{precision}""/>{(zlib ? @"<cvParam accession=""MS:1000574""/>" : "")}<cvParam accession=""{kind}""/>"
                 + $"<binary>{Convert.ToBase64String(bytes)}</binary></binaryDataArray>";
         }
 
