@@ -58,12 +58,14 @@ namespace MzMLDataReader.Tests
                 File.WriteAllText(fileName, "");
             }
 
-            var entries = Choose(openFiles, string.Join(" ", chosen.Select(f => $"\"{f}\"")), "Open");
+            var quotedNames = string.Join(" ", chosen.Select(f => $"\"{f}\""));
+
+            var entries = Choose(openFiles, quotedNames, "Open");
 
             Assert.Equal(chosen, entries.Select(e => e["filename"]));
             Assert.All(entries, e => Assert.Equal("", e["importedDataTypeIndicatorTag"]));
             Assert.All(entries, e => Assert.Empty((byte[])e["parameters"]));
-            Assert.Empty(Choose(openFiles, string.Join(" ", chosen.Select(f => $"\"{f}\"")), "Cancel"));
+            Assert.Empty(Choose(openFiles, quotedNames, "Cancel"));
         }
     }
 }
