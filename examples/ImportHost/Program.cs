@@ -32,9 +32,9 @@ namespace ImportHost
             var dataReader = chosen.Value as IGenericDataReader;
             var openFiles = dataReader != null ? dataReader.OpenFiles : Method<Func<IWin32Window, IEnumerable<IDictionary<string, object>>>>(chosen.Value);
             var createReader = dataReader != null ? dataReader.CreateReader : Method<Func<string, byte[], IDisposable>>(
-                Exports("Nonlinear.Rothbury.Lcms.MsDataCreateReaderMethod").Single(e => (string)e.Metadata["MethodIdentifier"] == identifier).Value);
+                Export("Nonlinear.Rothbury.Lcms.MsDataCreateReaderMethod", identifier));
             var readNextScan = dataReader != null ? dataReader.ReadNextScan : Method<Func<IDisposable, IDictionary<string, object>>>(
-                Exports("Nonlinear.Rothbury.Lcms.MsDataReadSpectraMethod").Single(e => (string)e.Metadata["MethodIdentifier"] == identifier).Value);
+                Export("Nonlinear.Rothbury.Lcms.MsDataReadSpectraMethod", identifier));
 
             foreach (var file in openFiles(null))
             {
@@ -69,6 +69,9 @@ namespace ImportHost
 
         private static IEnumerable<Lazy<object, IDictionary<string, object>>> Exports(string contract) =>
             container.GetExports<object, IDictionary<string, object>>(contract);
+
+        private static object Export(string contract, string methodIdentifier) =>
+            Exports(contract).Single(e => (string)e.Metadata["MethodIdentifier"] == methodIdentifier).Value;
 
         private static T Method<T>(object export) where T : Delegate =>
             (T)((ExportedDelegate)export).CreateDelegate(typeof(T));
