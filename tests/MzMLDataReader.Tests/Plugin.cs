@@ -42,9 +42,10 @@ namespace MzMLDataReader.Tests
         public static string Document(string separator, params string[] spectra) =>
             $@"<?xml version=""1.0"" encoding=""utf-8""?>
 <mzML xmlns=""http://psi.hupo.org/ms/mzml"">
-  <referenceableParamGroupList count=""2"">
+  <referenceableParamGroupList count=""3"">
     <referenceableParamGroup id=""ms1""><cvParam accession=""MS:1000579""/><cvParam accession=""MS:1000127""/><cvParam accession=""MS:1000130""/></referenceableParamGroup>
     <referenceableParamGroup id=""ms2""><cvParam accession=""MS:1000511"" value=""2""/><cvParam accession=""MS:1000128""/><cvParam accession=""MS:1000129""/></referenceableParamGroup>
+    <referenceableParamGroup id=""ms3""><cvParam accession=""MS:1000511"" value=""3""/><cvParam accession=""MS:1000127""/></referenceableParamGroup>
   </referenceableParamGroupList>
   <run id=""run""><spectrumList count=""{spectra.Length}"">{separator}{string.Join(separator, spectra)}{separator}</spectrumList></run>
 </mzML>";

@@ -54,6 +54,19 @@ namespace MzMLDataReader.Tests
             Assert.Equal(TimeSpan.FromSeconds(seconds), scan["retentionTime"]);
         }
 
+        public static TheoryData<string, int[]> ReadableFiles => new TheoryData<string, int[]>
+        {
+            { Document("\n", Spectrum(0, "ms1", 1, Arrays(Masses, Intensities)), Spectrum(1, "ms3", 2, Arrays(Masses, Intensities)), Spectrum(2, "ms1", 3, Arrays(Masses, Intensities))), new[] { 1, 3 } },
+            { Document("\n", Spectrum(0, "ms1", 1, Arrays(Masses, Intensities))).Replace("<mzML ", @"<indexedmzML xmlns=""http://psi.hupo.org/ms/mzml""><mzML ").Replace("</mzML>", "</mzML><indexListOffset>0</indexListOffset></indexedmzML>"), new[] { 1 } },
+        };
+
+        [Theory]
+        [MemberData(nameof(ReadableFiles))]
+        public void OnlyMsAndMsmsSpectraAreReadAlsoFromAnIndexedFile(string xml, int[] scanNumbers)
+        {
+            Assert.Equal(scanNumbers, Read(xml).Select(s => (int)s["scanNumber"]));
+        }
+
         public static TheoryData<string, string> FaultyFiles => new TheoryData<string, string>
         {
             { Document("\n", Spectrum(0, "ms1", 1, Arrays(Masses, Intensities))).Replace("mzML", "mzXML"), "The selected file is not a valid mzML file." },

@@ -37,6 +37,9 @@ namespace MzMLDataReader {
         this.stream = stream;
         var xmlReader = XmlReader.Create(stream);
         xmlReader.MoveToContent();
+        if (StringComparer.OrdinalIgnoreCase.Equals(xmlReader.LocalName, "indexedmzML")) {
+          xmlReader.ReadToDescendant("mzML");
+        }
         if (!StringComparer.OrdinalIgnoreCase.Equals(xmlReader.LocalName, "mzML")) {
           throw new InvalidOperationException("The selected file is not a valid mzML file.");
         }
@@ -91,7 +94,9 @@ namespace MzMLDataReader {
       if (binaryDataArrayList != null) {
         var scanNumber = (int)spectrum.RequiredAttributeAsNumber("index") + 1;
         var parameterRef = spectrum.RequiredElement(parameterName).RequiredAttribute("ref").Value;
-        var scanParameter = scanParameters[parameterRef];
+        if (!scanParameters.TryGetValue(parameterRef, out var scanParameter)) {
+          return result;
+        }
         
         var retentionTime = ReadRetentionTime(spectrum);
         var precursor = scanParameter.MsLevel == MsLevel.Msms
