@@ -217,6 +217,7 @@ namespace WcfRawDataReaderClient {
             catch (PathTooLongException) { }
 
             listViewFolders.Enabled = false;
+            currentFolder = null;
             errorProvider.SetError(textBoxParentFolder, Properties.Resources.FolderDoesNotExist);
             RaiseFolderSelectionChanged();
         }
