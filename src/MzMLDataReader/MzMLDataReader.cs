@@ -15,13 +15,13 @@ using WcfRawDataReaderClient;
 namespace MzMLDataReader {
   public class MzMlGenericDataReader : IGenericDataReader {
     public static IEnumerable<string> BrowseForFiles(IWin32Window parent) {
-      using (var file = new OpenFileDialog()) {
-        file.Title = "Select files";
-        file.Multiselect = true;
-        file.SupportMultiDottedExtensions = true;
-        file.Filter = "mzML files (*.mzML)|*.mzml";
+      using (var dialog = new OpenFileDialog()) {
+        dialog.Title = "Select files";
+        dialog.Multiselect = true;
+        dialog.SupportMultiDottedExtensions = true;
+        dialog.Filter = "mzML files (*.mzML)|*.mzml";
 
-        return file.ShowDialog(parent) == DialogResult.OK ? file.FileNames : Enumerable.Empty<string>();
+        return dialog.ShowDialog(parent) == DialogResult.OK ? dialog.FileNames : Enumerable.Empty<string>();
       }
     }
 

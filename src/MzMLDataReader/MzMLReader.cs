@@ -17,7 +17,7 @@ namespace MzMLDataReader {
   public class MzMlReader : IDisposable {
     private static readonly XNamespace mzMlNameSpace = "http://psi.hupo.org/ms/mzml";
     private static readonly XName groupName = mzMlNameSpace + "referenceableParamGroup";
-    private static readonly XName parameterName = mzMlNameSpace + "referenceableParamGroupRef";
+    private static readonly XName groupRefName = mzMlNameSpace + "referenceableParamGroupRef";
     private static readonly XName scanListName = mzMlNameSpace + "scanList";
     private static readonly XName scanName = mzMlNameSpace + "scan";
     private static readonly XName cvParamName = mzMlNameSpace + "cvParam";
@@ -93,8 +93,8 @@ namespace MzMLDataReader {
       var binaryDataArrayList = spectrum.Element(binaryDataArrayListName);
       if (binaryDataArrayList != null) {
         var scanNumber = (int)spectrum.RequiredAttributeAsNumber("index") + 1;
-        var parameterRef = spectrum.RequiredElement(parameterName).RequiredAttribute("ref").Value;
-        if (!scanParameters.TryGetValue(parameterRef, out var scanParameter)) {
+        var groupRef = spectrum.RequiredElement(groupRefName).RequiredAttribute("ref").Value;
+        if (!scanParameters.TryGetValue(groupRef, out var scanParameter)) {
           return result;
         }
         
@@ -111,7 +111,7 @@ namespace MzMLDataReader {
           bool useZlibDecompression = false;
           foreach (var cvParam in binaryDataArray.Elements(cvParamName)) {
             switch (cvParam.RequiredAttribute("accession").Value) {
-                case "MS:1000574":
+              case "MS:1000574":
                 useZlibDecompression = true;
                 break;
               //MS:1000514 m/z array
@@ -206,16 +206,16 @@ namespace MzMLDataReader {
     public static void CopyStream(Stream input, Stream output) {
       byte[] buffer = new byte[2048]; // fixed size buffer
       int read;
-      while ((read = input.Read(buffer, 0, 2048)) > 0) {
+      while ((read = input.Read(buffer, 0, buffer.Length)) > 0) {
         output.Write(buffer, 0, read);
       }
       output.Flush();
     }
 
     private static TimeSpan ReadRetentionTime(XContainer spectrum) {
-      var scanList = spectrum.RequiredElement(scanListName).RequiredElement(scanName);
+      var scan = spectrum.RequiredElement(scanListName).RequiredElement(scanName);
       var rtAccessions = new[] {"MS:1000826", "MS:1000016"};
-      var param = scanList.Elements(cvParamName).First(p => rtAccessions.Contains(p.RequiredAttribute("accession").Value));
+      var param = scan.Elements(cvParamName).First(p => rtAccessions.Contains(p.RequiredAttribute("accession").Value));
       var retentionTime = param.RequiredAttributeAsNumber("value");
       return param.RequiredAttribute("unitAccession").Value switch {
           "UO:0000010" => TimeSpan.FromSeconds(retentionTime),
@@ -242,7 +242,6 @@ namespace MzMLDataReader {
     }
 
     private static ScanParameters ReadParameterGroup(XElement groupNode) {
-      var cvParamName = mzMlNameSpace + "cvParam";
       var scanParameters = new ScanParameters {
                                                   Id = groupNode.RequiredAttribute("id").Value
                                               };
