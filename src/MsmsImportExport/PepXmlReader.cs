@@ -92,7 +92,7 @@ namespace MsmsImportExport
         static readonly XName massAttribute = "mass";
         static readonly XName descriptionAttribute = "description";
         static readonly XName terminusAttribute = "terminus";
-        static readonly XName isRejected = "is_rejected";
+        static readonly XName isRejectedAttribute = "is_rejected";
         static readonly XName peptideMassAttribute = "calc_neutral_pep_mass";
         static readonly XName msmsRunSummaryNode = nameSpace + "msms_run_summary";
         static readonly XName searchSummaryNode = nameSpace + "search_summary";
@@ -145,7 +145,7 @@ namespace MsmsImportExport
 
         private static bool IsSearchHitRejected(XElement searchHitXml)
         {
-            return searchHitXml.OptionalAttributeText(isRejected) == "1";
+            return searchHitXml.OptionalAttributeText(isRejectedAttribute) == "1";
         }
 
         private TitledPeptideSearchHit ReadSearchHit(XElement hitXml, string title, PepXmlModificationTable modificationTable)
@@ -187,10 +187,9 @@ namespace MsmsImportExport
             return new TitledPeptideSearchHit(protein, new PeptideInformation(prev, seq, next, modifications, peptideMass), title, score);
         }
 
-        private static char FirstAminoAcidID(string following)
+        private static char FirstAminoAcidID(string aminoAcids)
         {
-            char c = String.IsNullOrEmpty(following) ? ' ' : following[0];
-            return c;
+            return String.IsNullOrEmpty(aminoAcids) ? PeptideInformation.NoBorderAminoAcid : aminoAcids[0];
         }
     }
 }
