@@ -1,14 +1,8 @@
 using System;
-
 using System.Collections.Generic;
-
-
 using System.Windows.Forms;
 
-
-
 namespace WcfRawDataReaderClient
-
 {
 	internal partial class ImportWizard : Form
 	{
@@ -115,35 +109,24 @@ namespace WcfRawDataReaderClient
 	}
 
 	internal class WizardDirection
-
 	{
-
 		readonly int _pageIndexModifier;
 
 		private WizardDirection( int pageIndexModifier )
-
 		{
-
 			_pageIndexModifier = pageIndexModifier;
-
 		}
 
 		public int Navigate( int currentPageIndex )
-
 		{
-
 			return currentPageIndex + _pageIndexModifier;
-
 		}
 
 		private static readonly WizardDirection _next = new WizardDirection( 1 );
-
 		private static readonly WizardDirection _back = new WizardDirection( -1 );
 
 		public static WizardDirection Next { get { return _next; } }
 
 		public static WizardDirection Back { get { return _back; } }
-
 	}
-
 }
