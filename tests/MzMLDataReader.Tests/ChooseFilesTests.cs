@@ -59,6 +59,8 @@ namespace MzMLDataReader.Tests
             }
 
             var quotedNames = string.Join(" ", chosen.Select(f => $"\"{f}\""));
+            // Mono's dialog falls back to the desktop when its remembered folder is gone, and takes no typed names without one.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
 
             var entries = Choose(openFiles, quotedNames, "Open");
 
