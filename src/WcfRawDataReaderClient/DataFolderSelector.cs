@@ -317,6 +317,9 @@ namespace WcfRawDataReaderClient {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing && watcher != null) {
+                watcher.Dispose();
+            }
             base.Dispose( disposing );
         }
 
