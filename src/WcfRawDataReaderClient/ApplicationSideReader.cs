@@ -68,6 +68,7 @@ namespace WcfRawDataReaderClient
                 }
                 catch (CommunicationException)
                 {
+                    reader.Abort();
                 }
             }
         }

@@ -21,8 +21,9 @@ namespace WcfRawDataReaderClient {
                 args.Append( additionalCommandLineArguments );
             }
 
+            Process process;
             try {
-                Process.Start( servicePath, args.ToString() );
+                process = Process.Start( servicePath, args.ToString() );
             } catch( Win32Exception ) {
                 return null;
             }
@@ -69,6 +70,10 @@ namespace WcfRawDataReaderClient {
                 }
             }
 
+            if( wcfInstance == null && !process.HasExited ) {
+                process.Kill();
+            }
+            process.Dispose();
             return wcfInstance;
         }
     }
